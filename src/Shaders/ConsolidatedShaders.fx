@@ -1,0 +1,1 @@
+// Blank placeholder: the shader is not part of this build.
