@@ -120,7 +120,7 @@ namespace ElementalGame
         {
             normalVector.Rotate(dLat, dLong);
             upVector.Rotate(0, dLong);
-            perpVector.Rotate(dLat, dLong);
+            perpVector.Rotate(0, dLong);
             // Keeps the reference one unit ahead of the current position along the new facing.
             referencePosition = currentPosition + normalVector.GetVector();
         }

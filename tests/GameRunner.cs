@@ -30,6 +30,46 @@ namespace ElementalGame.Tests
             Game.RunOneFrame();
         }
 
+        /// <summary>From the title through both setup menus into play.</summary>
+        public void StartPlay()
+        {
+            Press(Keys.Enter);
+            Press(Keys.Enter);
+            Press(Keys.Enter);
+        }
+
+        public GameFlow Flow { get { return (GameFlow)Field("gameFlow"); } }
+
+        public Human Player(int index)
+        {
+            return Flow.objectLibrary.humans[index];
+        }
+
+        /// <summary>Runs frames with the keys and mouse buttons held.</summary>
+        public void Hold(int frames, ButtonState left, ButtonState right, params Keys[] keys)
+        {
+            MouseState mouse = Mouse.GetState();
+            Mouse.SetState(new MouseState { X = mouse.X, Y = mouse.Y, LeftButton = left, RightButton = right });
+            Keyboard.SetState(new KeyboardState(keys));
+            for (int i = 0; i < frames; i++)
+                Game.RunOneFrame();
+            Mouse.SetState(new MouseState { X = mouse.X, Y = mouse.Y });
+            Keyboard.SetState(new KeyboardState());
+        }
+
+        public void Hold(int frames, params Keys[] keys)
+        {
+            Hold(frames, ButtonState.Released, ButtonState.Released, keys);
+        }
+
+        /// <summary>Moves the pointer by (dx, dy) and runs a frame.</summary>
+        public void MoveMouse(int dx, int dy)
+        {
+            MouseState mouse = Mouse.GetState();
+            Mouse.SetState(new MouseState { X = mouse.X + dx, Y = mouse.Y + dy });
+            Game.RunOneFrame();
+        }
+
         public string State { get { return Field("gameState").ToString(); } }
 
         public object Field(string name)

@@ -1,0 +1,263 @@
+using System;
+using System.Drawing;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace ElementalGame.Tests
+{
+    public class PlayTests
+    {
+        private static float Ground(Terrain terrain, Vector3 position)
+        {
+            return terrain.collisionHeightData[(int)position.X, (int)position.Z];
+        }
+
+        [Fact]
+        public void KeysMoveTheMouseTurnsAndThePlayerFollowsTheGroundInsideTheMap()
+        {
+            GameRunner run = new GameRunner();
+            run.StartPlay();
+            Human player = run.Player(0);
+            Terrain terrain = run.Flow.objectLibrary.terrain;
+            run.Hold(1);
+            Vector3 start = player.mass.currentPosition;
+            Assert.InRange(start.Y - Ground(terrain, start), 38, 42);
+
+            // Facing +Z: W moves 3 units a frame along the view, D strafes to the right (-X).
+            run.Hold(10, Keys.W);
+            Assert.Equal(start.X, player.mass.currentPosition.X, 3);
+            Assert.Equal(start.Z + 30, player.mass.currentPosition.Z, 3);
+            run.Hold(10, Keys.D);
+            Assert.Equal(start.X - 30, player.mass.currentPosition.X, 3);
+            run.Hold(1);
+            Assert.InRange(player.mass.currentPosition.Y - Ground(terrain, player.mass.currentPosition), 38, 42);
+
+            // The mouse turns by 0.05 a pixel and tilts the view, its vertical sense as set.
+            float azimuth = player.mass.normalVector.azimuth;
+            float zenith = player.mass.normalVector.zenith;
+            run.MoveMouse(10, 0);
+            Assert.Equal(azimuth + 0.5f, player.mass.normalVector.azimuth, 4);
+            run.MoveMouse(0, 4);
+            Assert.Equal(zenith + 0.2f, player.mass.normalVector.zenith, 4);
+            float height = player.mass.currentPosition.Y;
+            run.Hold(1, Keys.A);
+            Assert.Equal(height, player.mass.currentPosition.Y, 4);
+            player.controlsInverted = false;
+            run.MoveMouse(0, 4);
+            Assert.Equal(zenith, player.mass.normalVector.zenith, 4);
+
+            // Walking at the edge of the map stops there.
+            player.mass.SetPosition(new Vector3(20, 40, 20), new Vector3(20, 40, 21));
+            run.Hold(20, Keys.S);
+            run.Hold(1);
+            Assert.Equal(0, player.mass.currentPosition.Z);
+        }
+
+        [Fact]
+        public void ElementsShowInTheHudAndAttacksCostManna()
+        {
+            GameRunner run = new GameRunner();
+            run.StartPlay();
+            Human player = run.Player(0);
+            ElementManager elements = run.Flow.objectLibrary.elementManager;
+
+            int selected = WhitePixels(run, 50, 50, 250, 68);
+            run.Hold(1, Keys.D1);
+            Assert.True(player.earthElementSelected);
+            Assert.True(WhitePixels(run, 50, 50, 250, 68) > selected);
+
+            // The left button throws a boulder 15 units ahead, which flies a unit a frame.
+            Vector3 eye = player.mass.currentPosition;
+            Vector3 look = player.mass.normalVector.GetVector();
+            run.Hold(1, ButtonState.Pressed, ButtonState.Released);
+            Assert.Equal(99, player.manna);
+            Particle boulder = Assert.Single(elements.earth.dynamicParticles);
+            Assert.Equal(eye.Z + 15 * look.Z, boulder.mass.currentPosition.Z, 3);
+            run.Hold(1);
+            Assert.Equal(eye.Z + 15 * look.Z + 1, boulder.mass.currentPosition.Z, 3);
+
+            // With only water on, the boulder is water; with no manna left to spend, nothing is thrown.
+            run.Hold(1, Keys.D1);
+            run.Hold(1);
+            run.Hold(1, Keys.D3);
+            run.Hold(1, ButtonState.Pressed, ButtonState.Released);
+            Assert.Single(elements.water.dynamicParticles);
+            player.manna = 1;
+            run.Hold(1, ButtonState.Pressed, ButtonState.Released);
+            Assert.Single(elements.water.dynamicParticles);
+
+            // The right button raises the shield of the element last switched on.
+            run.Hold(1, ButtonState.Released, ButtonState.Pressed);
+            Assert.Equal(Player.ShieldType.WATER_SHIELD, player.activeShield);
+        }
+
+        [Fact]
+        public void EarthRaisesAndLowersTheGroundThatTheViewMeetsAndTheDeviceGetsIt()
+        {
+            GameRunner run = new GameRunner();
+            run.StartPlay();
+            Human player = run.Player(0);
+            Terrain terrain = run.Flow.objectLibrary.terrain;
+            run.Hold(1, Keys.D1);
+            run.MoveMouse(0, 16);
+
+            // The view now points 0.8 below the horizon; the ray meets the ground within 70 units.
+            Vector3 hit = FirstHit(terrain, player);
+            int vertex = (int)(hit.Z / terrain.terrainScaleFactor) + (int)(hit.X / terrain.terrainScaleFactor) * terrain.vertexMapSize;
+            float before = DeviceHeight(run, vertex);
+            run.Hold(1, Keys.E);
+            Assert.Equal(99, player.manna);
+            run.Hold(1);
+            Assert.Equal(before + 5, DeviceHeight(run, vertex), 3);
+            run.Hold(1, Keys.LeftShift);
+            run.Hold(1);
+            Assert.Equal(before, DeviceHeight(run, vertex), 3);
+            Assert.Equal(98, player.manna);
+        }
+
+        [Fact]
+        public void ABoulderThatMeetsAPlayerCostsHealthOrFeedsAMatchingShield()
+        {
+            GameRunner run = new GameRunner();
+            run.StartPlay();
+            Human player = run.Player(0);
+            ElementManager elements = run.Flow.objectLibrary.elementManager;
+            run.Hold(1, Keys.D1);
+
+            // Walking three units a frame catches up with one's own boulder.
+            run.Hold(1, ButtonState.Pressed, ButtonState.Released);
+            run.Hold(6, Keys.W);
+            Assert.Equal(99, player.health);
+            Assert.Empty(elements.earth.dynamicParticles);
+
+            player.manna = 50;
+            run.Hold(1, ButtonState.Released, ButtonState.Pressed);
+            run.Hold(1, ButtonState.Pressed, ButtonState.Released);
+            run.Hold(6, Keys.W);
+            Assert.Equal(99, player.health);
+            Assert.InRange(player.manna, 54, 55);
+        }
+
+        [Fact]
+        public void BouldersStopAtTheGroundAndAtTheEdgeOfTheMap()
+        {
+            GameRunner run = new GameRunner();
+            run.StartPlay();
+            Human player = run.Player(0);
+            ElementManager elements = run.Flow.objectLibrary.elementManager;
+            run.Hold(1, Keys.D1);
+
+            run.MoveMouse(0, 16);
+            run.Hold(1, ButtonState.Pressed, ButtonState.Released);
+            run.Hold(50);
+            Particle grounded = elements.earth.dynamicParticles[0];
+            Assert.False(grounded.isMoving);
+
+            run.MoveMouse(0, -16);
+            run.MoveMouse(31, 0);
+            run.Hold(1, ButtonState.Pressed, ButtonState.Released);
+            Particle flying = elements.earth.dynamicParticles[1];
+            run.Hold(100);
+            Assert.False(flying.isMoving);
+            Assert.Equal(0, flying.mass.currentPosition.X);
+        }
+
+        [Fact]
+        public void MannaComesBackEveryElevenFramesAndStaysWithinItsLimits()
+        {
+            GameRunner run = new GameRunner();
+            run.StartPlay();
+            Human player = run.Player(0);
+            player.manna = 50;
+            run.Hold(22);
+            Assert.Equal(52, player.manna);
+
+            player.ChangeManna(60);
+            Assert.Equal(100, player.manna);
+            player.ChangeHealth(-150);
+            Assert.Equal(0, player.health);
+            Assert.False(player.IsAlive());
+        }
+
+        [Fact]
+        public void ASwitchHeldDownTogglesItsElementOnceAndOffAgainOnTheNextPress()
+        {
+            GameRunner run = new GameRunner();
+            run.StartPlay();
+            Human player = run.Player(0);
+
+            run.Hold(5, Keys.D2, Keys.D4);
+            Assert.True(player.fireElementSelected);
+            Assert.False(player.airElementSelected);
+            Assert.Equal(Player.ElementalMode.FIRE_MODE, player.lastModeSelected);
+            run.Hold(1, Keys.D4);
+            Assert.False(player.airElementSelected);
+            run.Hold(1);
+            run.Hold(1, Keys.D4);
+            Assert.True(player.airElementSelected);
+            run.Hold(1);
+            run.Hold(1, Keys.D4);
+            Assert.False(player.airElementSelected);
+            Assert.Equal(Player.ElementalMode.NONE, player.lastModeSelected);
+        }
+
+        [Fact]
+        public void CollisionClampsToTheMapAndLiftsPlayersOnlyOverSmallGaps()
+        {
+            GameRunner run = new GameRunner();
+            run.StartPlay();
+            Collision collision = run.Flow.collision;
+            Terrain terrain = run.Flow.objectLibrary.terrain;
+            int edge = terrain.collisionMapSize - 1;
+
+            Vector3 inside = new Vector3(5, 5, edge);
+            Assert.False(collision.BoundaryChecking(ref inside));
+            Vector3 outside = new Vector3(-1, 5, edge + 1);
+            Assert.True(collision.BoundaryChecking(ref outside));
+            Assert.Equal(new Vector3(0, 5, edge), outside);
+
+            Human player = run.Player(0);
+            player.mass.SetPosition(new Vector3(100, 45, 100), new Vector3(100, 45, 101));
+            run.Hold(1);
+            Assert.InRange(player.mass.currentPosition.Y - Ground(terrain, player.mass.currentPosition), 38, 42);
+            // Below the ground by 20 or more, the player is left where it is.
+            player.mass.SetPosition(new Vector3(100, 0, 100), new Vector3(100, 0, 101));
+            run.Hold(1);
+            Assert.Equal(0, player.mass.currentPosition.Y);
+        }
+
+        private static Vector3 FirstHit(Terrain terrain, Human player)
+        {
+            Vector3 ray = player.mass.currentPosition;
+            for (int i = 0; i < 70; i++)
+            {
+                ray += player.mass.normalVector.GetVector();
+                if (ray.Y < Ground(terrain, ray))
+                    return ray;
+            }
+            throw new InvalidOperationException("the view meets no ground");
+        }
+
+        private static float DeviceHeight(GameRunner run, int vertex)
+        {
+            VertexPositionNormalTexture[] data = new VertexPositionNormalTexture[vertex + 1];
+            run.Game.GraphicsDevice.Vertices[0].VertexBuffer.GetData(data);
+            return data[vertex].Position.Y;
+        }
+
+        private static int WhitePixels(GameRunner run, int left, int top, int right, int bottom)
+        {
+            int count = 0;
+            for (int x = left; x < right; x++)
+                for (int y = top; y < bottom; y++)
+                {
+                    System.Drawing.Color p = run.Pixel(x, y);
+                    if (p.R > 200 && p.G > 200 && p.B > 200)
+                        count++;
+                }
+            return count;
+        }
+    }
+}
