@@ -332,9 +332,9 @@ namespace ElementalGame
                 }
                 gameFlow = new GameFlow(MAX_HUMANS, MAX_BOTS, MAX_PROPS);
 
-                //Load the XNA content, bots, humans, etc.
-                CheckForControllers();
+                //Load the XNA content, bots, humans, etc. The terrain gives the map size that places the players.
                 gameFlow.LoadContent(graphics, content);
+                CheckForControllers();
 
                 //Background theme music
                 backgroundMusic = soundBank.GetCue("Theme4");

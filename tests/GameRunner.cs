@@ -81,5 +81,21 @@ namespace ElementalGame.Tests
         {
             return Game.GraphicsDevice.BackBuffer.GetPixel(x, y);
         }
+
+        public static bool White(Color p)
+        {
+            return p.R > 200 && p.G > 200 && p.B > 200;
+        }
+
+        /// <summary>How many pixels of the rectangle match.</summary>
+        public int Count(int left, int top, int width, int height, System.Func<Color, bool> match)
+        {
+            int count = 0;
+            for (int x = left; x < left + width; x++)
+                for (int y = top; y < top + height; y++)
+                    if (match(Pixel(x, y)))
+                        count++;
+            return count;
+        }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -63,10 +62,10 @@ namespace ElementalGame.Tests
             Human player = run.Player(0);
             ElementManager elements = run.Flow.objectLibrary.elementManager;
 
-            int selected = WhitePixels(run, 50, 50, 250, 68);
+            int selected = run.Count(50, 50, 200, 18, GameRunner.White);
             run.Hold(1, Keys.D1);
             Assert.True(player.earthElementSelected);
-            Assert.True(WhitePixels(run, 50, 50, 250, 68) > selected);
+            Assert.True(run.Count(50, 50, 200, 18, GameRunner.White) > selected);
 
             // The left button throws a boulder 15 units ahead, which flies a unit a frame.
             Vector3 eye = player.mass.currentPosition;
@@ -245,19 +244,6 @@ namespace ElementalGame.Tests
             VertexPositionNormalTexture[] data = new VertexPositionNormalTexture[vertex + 1];
             run.Game.GraphicsDevice.Vertices[0].VertexBuffer.GetData(data);
             return data[vertex].Position.Y;
-        }
-
-        private static int WhitePixels(GameRunner run, int left, int top, int right, int bottom)
-        {
-            int count = 0;
-            for (int x = left; x < right; x++)
-                for (int y = top; y < bottom; y++)
-                {
-                    System.Drawing.Color p = run.Pixel(x, y);
-                    if (p.R > 200 && p.G > 200 && p.B > 200)
-                        count++;
-                }
-            return count;
         }
     }
 }
