@@ -243,11 +243,13 @@ namespace Microsoft.Xna.Framework.Graphics
                 new float[] { 0, 0, 0, color.A / 255f, 0 },
                 new float[] { 0, 0, 0, 0, 1 }
             };
+            // Only the source part is tinted: tinting goes through the whole image it is given.
+            using (Bitmap part = texture.Bitmap.Clone(new System.Drawing.Rectangle(source.X, source.Y, source.Width, source.Height), PixelFormat.Format32bppArgb))
             using (ImageAttributes attributes = new ImageAttributes())
             {
                 attributes.SetColorMatrix(new ColorMatrix(tint));
-                target.DrawImage(texture.Bitmap, new System.Drawing.Rectangle(destination.X, destination.Y, destination.Width, destination.Height),
-                    source.X, source.Y, source.Width, source.Height, System.Drawing.GraphicsUnit.Pixel, attributes);
+                target.DrawImage(part, new System.Drawing.Rectangle(destination.X, destination.Y, destination.Width, destination.Height),
+                    0, 0, source.Width, source.Height, System.Drawing.GraphicsUnit.Pixel, attributes);
             }
         }
 
