@@ -111,9 +111,9 @@ namespace Microsoft.Xna.Framework
                 form.Controls.Add(screen);
                 form.KeyDown += (sender, e) => Keyboard.Press(ToXnaKey(e.KeyCode));
                 form.KeyUp += (sender, e) => Keyboard.Release(ToXnaKey(e.KeyCode));
-                screen.MouseMove += (sender, e) => SetMouse(e.X, e.Y, Mouse.GetState().LeftButton, Mouse.GetState().RightButton);
-                screen.MouseDown += (sender, e) => SetMouse(e.X, e.Y, Pressed(e, MouseButtons.Left, ButtonState.Pressed, Mouse.GetState().LeftButton), Pressed(e, MouseButtons.Right, ButtonState.Pressed, Mouse.GetState().RightButton));
-                screen.MouseUp += (sender, e) => SetMouse(e.X, e.Y, Pressed(e, MouseButtons.Left, ButtonState.Released, Mouse.GetState().LeftButton), Pressed(e, MouseButtons.Right, ButtonState.Released, Mouse.GetState().RightButton));
+                screen.MouseMove += (sender, e) => SetMouse(e, null);
+                screen.MouseDown += (sender, e) => SetMouse(e, ButtonState.Pressed);
+                screen.MouseUp += (sender, e) => SetMouse(e, ButtonState.Released);
                 form.Activated += (sender, e) => OnActivated(this, EventArgs.Empty);
                 form.Deactivate += (sender, e) => OnDeactivated(this, EventArgs.Empty);
                 form.FormClosed += (sender, e) => timer.Stop();
@@ -146,14 +146,17 @@ namespace Microsoft.Xna.Framework
             return key == System.Windows.Forms.Keys.ShiftKey ? Keys.LeftShift : (Keys)(int)key;
         }
 
-        private static ButtonState Pressed(MouseEventArgs e, MouseButtons button, ButtonState changed, ButtonState unchanged)
+        /// <summary>Moves the pointer and, on a press or release, gives the event's button its new state.</summary>
+        private static void SetMouse(MouseEventArgs e, ButtonState? buttonState)
         {
-            return e.Button == button ? changed : unchanged;
-        }
-
-        private static void SetMouse(int x, int y, ButtonState left, ButtonState right)
-        {
-            Mouse.SetState(new MouseState { X = x, Y = y, LeftButton = left, RightButton = right });
+            MouseState mouse = Mouse.GetState();
+            mouse.X = e.X;
+            mouse.Y = e.Y;
+            if (buttonState.HasValue && e.Button == MouseButtons.Left)
+                mouse.LeftButton = buttonState.Value;
+            if (buttonState.HasValue && e.Button == MouseButtons.Right)
+                mouse.RightButton = buttonState.Value;
+            Mouse.SetState(mouse);
         }
 
         /// <summary>Lets arrow keys and Enter reach KeyDown instead of moving the focus.</summary>
