@@ -24,9 +24,7 @@ namespace ElementalGame.Tests
         /// <summary>Holds the keys down for one frame, then releases them for one.</summary>
         public void Press(params Keys[] keys)
         {
-            Keyboard.SetState(new KeyboardState(keys));
-            Game.RunOneFrame();
-            Keyboard.SetState(new KeyboardState());
+            Hold(1, keys);
             Game.RunOneFrame();
         }
 
