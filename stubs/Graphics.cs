@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using Bitmap = System.Drawing.Bitmap;
+using TextureBrush = System.Drawing.TextureBrush;
 using GdiGraphics = System.Drawing.Graphics;
 
 namespace Microsoft.Xna.Framework.Graphics
@@ -245,11 +246,22 @@ namespace Microsoft.Xna.Framework.Graphics
             };
             // Only the source part is tinted: tinting goes through the whole image it is given.
             using (Bitmap part = texture.Bitmap.Clone(new System.Drawing.Rectangle(source.X, source.Y, source.Width, source.Height), PixelFormat.Format32bppArgb))
+            using (Bitmap tinted = new Bitmap(source.Width, source.Height, PixelFormat.Format32bppArgb))
+            using (GdiGraphics tinting = GdiGraphics.FromImage(tinted))
             using (ImageAttributes attributes = new ImageAttributes())
             {
                 attributes.SetColorMatrix(new ColorMatrix(tint));
-                target.DrawImage(part, new System.Drawing.Rectangle(destination.X, destination.Y, destination.Width, destination.Height),
+                tinting.PixelOffsetMode = PixelOffsetMode.Half;
+                tinting.DrawImage(part, new System.Drawing.Rectangle(0, 0, source.Width, source.Height),
                     0, 0, source.Width, source.Height, System.Drawing.GraphicsUnit.Pixel, attributes);
+                // A brush scaled to the destination: Mono's DrawImage fades a stretched image out
+                // towards its edges.
+                using (TextureBrush brush = new TextureBrush(tinted))
+                {
+                    brush.TranslateTransform(destination.X, destination.Y);
+                    brush.ScaleTransform((float)destination.Width / source.Width, (float)destination.Height / source.Height);
+                    target.FillRectangle(brush, destination.X, destination.Y, destination.Width, destination.Height);
+                }
             }
         }
 
