@@ -124,11 +124,16 @@ namespace ElementalGame
         }
 
         /// <summary>
-        /// The offsets shift every label together, so the whole display can be drawn at another
+        /// The offsets shift every entry together, so the whole display can be drawn at another
         /// screen position.
         /// </summary>
         public void Draw( SpriteBatch spriteBatch ,int xoffset, int yoffset)
         {
+            foreach (ImageDisplay id in imageDisplays)
+            {
+                spriteBatch.Draw( id.image, new Rectangle( (int)id.position.X + xoffset, (int)id.position.Y + yoffset, id.width, id.height ), id.color );
+            }
+
             foreach (TextDisplay td in textDisplays)
             {
                 TextWriter.Arial.Draw(td.position.X + xoffset, td.position.Y + yoffset, td.text, Alignment.Left, td.color);

@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -90,6 +91,12 @@ namespace ElementalGame.Tests
             // The right button raises the shield of the element last switched on.
             run.Hold(1, ButtonState.Released, ButtonState.Pressed);
             Assert.Equal(Player.ShieldType.WATER_SHIELD, player.activeShield);
+
+            // An image in the HUD is drawn at its place, at its size and in its colour.
+            Texture2D flame = ((ContentManager)run.Field("content")).Load<Texture2D>("_textures/Flame");
+            player.HUD.AddImageDisplay(flame, new Vector2(300, 200), 20, 10, Color.Red);
+            run.Hold(1);
+            Assert.Equal(200, run.Count(295, 195, 30, 20, p => p.R > 200 && p.G < 60 && p.B < 60));
         }
 
         [Fact]
