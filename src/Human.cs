@@ -106,13 +106,12 @@ namespace ElementalGame
                 time++;
 
             // Pass 0 applies gamepad input and pass 1 applies keyboard input, so both devices can
-            // act in the same frame and their movements add together.
-            for (int i = 0; i < 2; i++)
+            // act in the same frame and their movements add together. With manualOverride set,
+            // the injected input is applied on one pass only.
+            for (int i = 0; i < (controllerInput.manualOverride ? 1 : 2); i++)
             {
 
 
-                // With manualOverride set, the same injected input is applied on both passes, so
-                // it takes effect twice per frame.
                 if (!controllerInput.manualOverride)
                 {
                     // Clearing first keeps the previous pass's values from carrying into this one.

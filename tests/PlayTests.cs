@@ -207,6 +207,12 @@ namespace ElementalGame.Tests
             run.Hold(1, Keys.D4);
             Assert.False(player.airElementSelected);
             Assert.Equal(Player.ElementalMode.NONE, player.lastModeSelected);
+
+            // A switch set from outside the controllers also acts once in a frame.
+            player.controllerInput.manualOverride = true;
+            player.controllerInput.modeSwitch = GameController.ElementalMode.WATER_MODE;
+            player.Update(run.Flow.objectLibrary);
+            Assert.True(player.waterElementSelected);
         }
 
         [Fact]
