@@ -135,7 +135,7 @@ namespace ElementalGame
             // These effect parameters are set every frame, even though the basic-shader path does
             // not use them.
             effect.Parameters["boulderRichtor"].SetValue((float)5);
-            effect.Parameters["boulderFlameMap"].SetValue(textureList[0]);
+            effect.Parameters["boulderFlameMap"].SetValue(textureList[1]);
             effect.Parameters["boulderWaveRadius"].SetValue((int)10);
 
             foreach (Particle p in dynamicParticles)

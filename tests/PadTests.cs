@@ -163,6 +163,7 @@ namespace ElementalGame.Tests
                     Assert.NotNull(terrain.effect.Parameters["coreWorld"].Value);
                     Assert.Equal("NormalBoulder", boulderEffect.CurrentTechnique.Name);
                     Assert.Equal(boulder, boulderEffect.Parameters["boulderPlayerPosition"].Value);
+                    Assert.Same(((ContentManager)run.Field("content")).Load<Texture2D>("_textures/Flame"), boulderEffect.Parameters["boulderFlameMap"].Value);
                 }
             }
         }
