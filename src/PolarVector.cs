@@ -41,12 +41,12 @@ namespace ElementalGame
             Vector3 temp = new Vector3(x, y, z);
             temp.Normalize();
             zenith = (float)Math.Acos(temp.Y);
-            // Atan of Z/X only returns -pi/2..pi/2, so directions with negative X map onto the
-            // opposite half. For example, (-1,0,0) gives azimuth 0, the same as (1,0,0).
-            azimuth = (float)Math.Atan((temp.Z / temp.X));
+            // Atan2 keeps the quadrant, so (-1,0,0) gives azimuth pi and (1,0,0) gives 0.
+            azimuth = (float)Math.Atan2(temp.Z, temp.X);
 
-            // A zero vector, or X and Z both zero, produces NaN here, and this falls back to an
-            // azimuth of 0.
+            // A zero vector produces NaN here, and this falls back to a zenith and an azimuth of 0.
+            if (float.IsNaN(zenith))
+                zenith = 0;
             if (float.IsNaN(azimuth))
                 azimuth = 0;
         }

@@ -165,6 +165,8 @@ namespace ElementalGame.Tests
             run.MoveMouse(31, 0);
             run.Hold(1, ButtonState.Pressed, ButtonState.Released);
             Particle flying = elements.earth.dynamicParticles[1];
+            // Facing -X, the boulder keeps the player's facing.
+            Assert.Equal(player.mass.normalVector.GetVector().X, flying.mass.normalVector.GetVector().X, 3);
             run.Hold(100);
             Assert.False(flying.isMoving);
             Assert.Equal(0, flying.mass.currentPosition.X);
