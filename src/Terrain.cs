@@ -138,10 +138,10 @@ namespace ElementalGame
                             float tempH1 = vertexHeightData[i, j] + (currentDx * firstDx);
                             float tempH2 = vertexHeightData[i, j] + (currentDz * firstDz);
 
-                            // Averages two one-axis ramps rather than doing true bilinear
-                            // interpolation. Example with scale 8, slopes dx=4 and dz=0 at
-                            // indexI=4: (h+2 + h)/2 = h+1.
-                            collisionHeightData[i * terrainScaleFactor + indexI, j * terrainScaleFactor + indexJ] = (tempH1 + tempH2) / 2;
+                            // Adds the two one-axis ramps, so each reaches its full slope at the
+                            // next vertex. Example with scale 8, slopes dx=4 and dz=0 at
+                            // indexI=4: h+2 + h - h = h+2.
+                            collisionHeightData[i * terrainScaleFactor + indexI, j * terrainScaleFactor + indexJ] = tempH1 + tempH2 - vertexHeightData[i, j];
                         }
                     }
                 }
@@ -164,11 +164,11 @@ namespace ElementalGame
                     meshIndices[1 + ((j + i * (vertexMapSize - 1)) * 6)] = j + 1 + (i) * vertexMapSize;
                     meshIndices[2 + ((j + i * (vertexMapSize - 1)) * 6)] = j + 1 + (i + 1) * vertexMapSize;
                     
-                    // The edges are subtracted in this order so the cross product points upward
-                    // (+Y) for the winding used; swapping them flips the lighting.
+                    // Crossing the second edge with the first points the normal upward (+Y) for
+                    // the winding used; the other order flips the lighting.
                     edge1 = vertices[j + 1 + (i) * vertexMapSize].Position - vertices[j + i * vertexMapSize].Position;
                     edge2 = vertices[j + (i) * vertexMapSize].Position - vertices[j + 1 + (i + 1) * vertexMapSize].Position;
-                    normal = Vector3.Cross(edge1, edge2);
+                    normal = Vector3.Cross(edge2, edge1);
                     normal.Normalize();
 
                     // Face normals are summed into every vertex they touch and normalised once all
@@ -183,7 +183,7 @@ namespace ElementalGame
                     
                     edge1 = vertices[j + (i) * vertexMapSize].Position - vertices[j + (i + 1) * vertexMapSize].Position;
                     edge2 = vertices[j + (i + 1) * vertexMapSize].Position - vertices[j + 1 + (i + 1) * vertexMapSize].Position;
-                    normal = Vector3.Cross(edge1, edge2);
+                    normal = Vector3.Cross(edge2, edge1);
                     normal.Normalize();
 
                     vertices[j + (i + 1) * vertexMapSize].Normal += normal;
@@ -229,8 +229,8 @@ namespace ElementalGame
 
                 // Positions off the collision grid are skipped rather than ending the march, so a
                 // ray can leave the map and re-enter it.
-                if (rayPosition.X < 0 || rayPosition.X > vertexMapSize * terrainScaleFactor
-                    || rayPosition.Z > vertexMapSize * terrainScaleFactor || rayPosition.Z < 0)
+                if (rayPosition.X < 0 || rayPosition.X >= vertexMapSize * terrainScaleFactor
+                    || rayPosition.Z >= vertexMapSize * terrainScaleFactor || rayPosition.Z < 0)
                     continue;
 
                 // Hit test in collision-grid units; the vertex index is then recovered by dividing
@@ -247,6 +247,25 @@ namespace ElementalGame
             {
                 vertexHeightData[x, z] += 10 * modFactor;
                 vertices[z + x * vertexMapSize].Position.Y = vertexHeightData[x, z];
+                // The collision cells that ramp from or to the edited vertex are built again as
+                // CreateTerrain builds them, so walking and boulders meet the new ground.
+                for (int i = Math.Max(x - 1, 0); i <= x; ++i)
+                {
+                    for (int j = Math.Max(z - 1, 0); j <= z; ++j)
+                    {
+                        float firstDx = (i != vertexMapSize - 1) ? vertexHeightData[i + 1, j] - vertexHeightData[i, j] : 0.0f;
+                        float firstDz = (j != vertexMapSize - 1) ? vertexHeightData[i, j + 1] - vertexHeightData[i, j] : 0.0f;
+
+                        for (int indexI = 0; indexI < terrainScaleFactor; indexI++)
+                        {
+                            for (int indexJ = 0; indexJ < terrainScaleFactor; indexJ++)
+                            {
+                                collisionHeightData[i * terrainScaleFactor + indexI, j * terrainScaleFactor + indexJ] = vertexHeightData[i, j]
+                                    + ((float)indexI / terrainScaleFactor) * firstDx + ((float)indexJ / terrainScaleFactor) * firstDz;
+                            }
+                        }
+                    }
+                }
                 // Normals are zeroed and rebuilt only around the edited vertex; the whole mesh is
                 // not recomputed.
                 vertices[z + x * vertexMapSize].Normal = new Vector3(0, 0, 0);
@@ -273,7 +292,7 @@ namespace ElementalGame
 
                         edge1 = vertices[j + 1 + (i) * vertexMapSize].Position - vertices[j + i * vertexMapSize].Position;
                         edge2 = vertices[j + (i) * vertexMapSize].Position - vertices[j + 1 + (i + 1) * vertexMapSize].Position;
-                        tempNormal = Vector3.Cross(edge1, edge2);
+                        tempNormal = Vector3.Cross(edge2, edge1);
                         tempNormal.Normalize();
 
                         vertices[j + i * vertexMapSize].Normal += tempNormal;
@@ -282,7 +301,7 @@ namespace ElementalGame
                         
                         edge1 = vertices[j + (i) * vertexMapSize].Position - vertices[j + (i + 1) * vertexMapSize].Position;
                         edge2 = vertices[j + (i + 1) * vertexMapSize].Position - vertices[j + 1 + (i + 1) * vertexMapSize].Position;
-                        tempNormal = Vector3.Cross(edge1, edge2);
+                        tempNormal = Vector3.Cross(edge2, edge1);
                         tempNormal.Normalize();
 
                         vertices[j + (i + 1) * vertexMapSize].Normal += tempNormal;
@@ -291,9 +310,9 @@ namespace ElementalGame
                     }
                 }
 
-                for (int i = minX; i < maxX; ++i)
+                for (int i = minX; i <= maxX; ++i)
                 {
-                    for (int j = minZ; j < maxZ; ++j)
+                    for (int j = minZ; j <= maxZ; ++j)
                     {
                         vertices[j + i * vertexMapSize].Normal.Normalize();
                     }

@@ -111,16 +111,34 @@ namespace ElementalGame.Tests
 
             // The view now points 0.8 below the horizon; the ray meets the ground within 70 units.
             Vector3 hit = FirstHit(terrain, player);
-            int vertex = (int)(hit.Z / terrain.terrainScaleFactor) + (int)(hit.X / terrain.terrainScaleFactor) * terrain.vertexMapSize;
-            float before = DeviceHeight(run, vertex);
+            int x = (int)(hit.X / terrain.terrainScaleFactor), z = (int)(hit.Z / terrain.terrainScaleFactor);
+            int vertex = z + x * terrain.vertexMapSize;
+            float before = DeviceVertex(run, vertex).Position.Y;
+            // Halfway along the mesh edge to the next vertex, the ground is halfway between their heights.
+            float next = DeviceVertex(run, vertex + terrain.vertexMapSize).Position.Y;
+            Assert.Equal((before + next) / 2, terrain.collisionHeightData[x * 8 + 4, z * 8], 3);
+            Assert.True(DeviceVertex(run, vertex).Normal.Y > 0);
             run.Hold(1, Keys.E);
             Assert.Equal(99, player.manna);
             run.Hold(1);
-            Assert.Equal(before + 5, DeviceHeight(run, vertex), 3);
+            Assert.Equal(before + 5, DeviceVertex(run, vertex).Position.Y, 3);
+            Assert.Equal(before + 5, terrain.collisionHeightData[x * 8, z * 8], 3);
+            Assert.True(DeviceVertex(run, vertex).Normal.Y > 0);
+
+            // The raised ground meets the view sooner, and that is where it is lowered.
+            hit = FirstHit(terrain, player);
+            vertex = (int)(hit.Z / terrain.terrainScaleFactor) + (int)(hit.X / terrain.terrainScaleFactor) * terrain.vertexMapSize;
+            before = DeviceVertex(run, vertex).Position.Y;
             run.Hold(1, Keys.LeftShift);
             run.Hold(1);
-            Assert.Equal(before, DeviceHeight(run, vertex), 3);
+            Assert.Equal(before - 5, DeviceVertex(run, vertex).Position.Y, 3);
             Assert.Equal(98, player.manna);
+
+            // A view that leaves the far edge of the map shapes nothing and stops no frame.
+            int edge = terrain.collisionMapSize - 1;
+            player.mass.SetPosition(new Vector3(edge, 40, 100), new Vector3(edge + 1, 40, 100));
+            run.Hold(1, Keys.E);
+            Assert.Equal(before - 5, DeviceVertex(run, vertex).Position.Y, 3);
         }
 
         [Fact]
@@ -254,11 +272,11 @@ namespace ElementalGame.Tests
             throw new InvalidOperationException("the view meets no ground");
         }
 
-        private static float DeviceHeight(GameRunner run, int vertex)
+        private static VertexPositionNormalTexture DeviceVertex(GameRunner run, int vertex)
         {
             VertexPositionNormalTexture[] data = new VertexPositionNormalTexture[vertex + 1];
             run.Game.GraphicsDevice.Vertices[0].VertexBuffer.GetData(data);
-            return data[vertex].Position.Y;
+            return data[vertex];
         }
     }
 }
