@@ -110,24 +110,22 @@ namespace ElementalGame.Tests
             run.MoveMouse(0, 16);
 
             // The view now points 0.8 below the horizon; the ray meets the ground within 70 units.
-            Vector3 hit = FirstHit(terrain, player);
-            int x = (int)(hit.X / terrain.terrainScaleFactor), z = (int)(hit.Z / terrain.terrainScaleFactor);
-            int vertex = z + x * terrain.vertexMapSize;
+            int vertex = HitVertex(terrain, player);
+            int x = vertex / terrain.vertexMapSize * terrain.terrainScaleFactor, z = vertex % terrain.vertexMapSize * terrain.terrainScaleFactor;
             float before = DeviceVertex(run, vertex).Position.Y;
             // Halfway along the mesh edge to the next vertex, the ground is halfway between their heights.
             float next = DeviceVertex(run, vertex + terrain.vertexMapSize).Position.Y;
-            Assert.Equal((before + next) / 2, terrain.collisionHeightData[x * 8 + 4, z * 8], 3);
+            Assert.Equal((before + next) / 2, terrain.collisionHeightData[x + terrain.terrainScaleFactor / 2, z], 3);
             Assert.True(DeviceVertex(run, vertex).Normal.Y > 0);
             run.Hold(1, Keys.E);
             Assert.Equal(99, player.manna);
             run.Hold(1);
             Assert.Equal(before + 5, DeviceVertex(run, vertex).Position.Y, 3);
-            Assert.Equal(before + 5, terrain.collisionHeightData[x * 8, z * 8], 3);
+            Assert.Equal(before + 5, terrain.collisionHeightData[x, z], 3);
             Assert.True(DeviceVertex(run, vertex).Normal.Y > 0);
 
             // The raised ground meets the view sooner, and that is where it is lowered.
-            hit = FirstHit(terrain, player);
-            vertex = (int)(hit.Z / terrain.terrainScaleFactor) + (int)(hit.X / terrain.terrainScaleFactor) * terrain.vertexMapSize;
+            vertex = HitVertex(terrain, player);
             before = DeviceVertex(run, vertex).Position.Y;
             run.Hold(1, Keys.LeftShift);
             run.Hold(1);
@@ -260,14 +258,15 @@ namespace ElementalGame.Tests
             Assert.Equal(0, player.mass.currentPosition.Y);
         }
 
-        private static Vector3 FirstHit(Terrain terrain, Human player)
+        /// <summary>The vertex of the cell where the view first meets the ground.</summary>
+        private static int HitVertex(Terrain terrain, Human player)
         {
             Vector3 ray = player.mass.currentPosition;
             for (int i = 0; i < 70; i++)
             {
                 ray += player.mass.normalVector.GetVector();
                 if (ray.Y < Ground(terrain, ray))
-                    return ray;
+                    return (int)(ray.Z / terrain.terrainScaleFactor) + (int)(ray.X / terrain.terrainScaleFactor) * terrain.vertexMapSize;
             }
             throw new InvalidOperationException("the view meets no ground");
         }
