@@ -48,9 +48,9 @@ namespace ElementalGame
             isConnected = false;
             // The returned indices are kept so Update can refresh these HUD entries each frame
             // without searching for them.
-            hudHealthIndex = HUD.AddValueDisplay("Health", (float)100, new Vector2((float)50, 150), 10, 10, Color.Blue);
-            hudMannaIndex = HUD.AddValueDisplay("Manna", (float)100, new Vector2((float)50, 100), 10, 10, Color.Blue);
-            hudElementIndex = HUD.AddTextDisplay("No element", new Vector2((float)50, 50), 10, 10, Color.White);
+            hudHealthIndex = HUD.AddValueDisplay("Health", 100, new Vector2(50, 150), 10, 10, Color.Blue);
+            hudMannaIndex = HUD.AddValueDisplay("Manna", 100, new Vector2(50, 100), 10, 10, Color.Blue);
+            hudElementIndex = HUD.AddTextDisplay("No element", new Vector2(50, 50), 10, 10, Color.White);
 
             // While manualOverride is set, Update leaves controllerInput untouched so input can be
             // injected from outside instead of read from the controllers.
@@ -90,7 +90,7 @@ namespace ElementalGame
             if (xboxController == null || pcController == null)
                 return;
 
-            float rotation_rate = (float)0.05;
+            float rotation_rate = 0.05f;
 
             xboxController.UpdateControllers();
             pcController.UpdateControllers();

@@ -134,9 +134,9 @@ namespace ElementalGame
 
             // These effect parameters are set every frame, even though the basic-shader path does
             // not use them.
-            effect.Parameters["boulderRichtor"].SetValue((float)5);
+            effect.Parameters["boulderRichtor"].SetValue(5.0f);
             effect.Parameters["boulderFlameMap"].SetValue(textureList[1]);
-            effect.Parameters["boulderWaveRadius"].SetValue((int)10);
+            effect.Parameters["boulderWaveRadius"].SetValue(10);
 
             foreach (Particle p in dynamicParticles)
             {
@@ -175,7 +175,7 @@ namespace ElementalGame
                 {
                     // A random wave radius from 0 to 20 each draw makes the effect flicker from
                     // frame to frame.
-                    float num = ((float)20 * (float)randomFlame.NextDouble());
+                    float num = 20 * (float)randomFlame.NextDouble();
                     effect.Parameters["boulderWaveRadius"].SetValue(num);
 
                     // The matrices are combined in world * view * projection order, as row-vector

@@ -86,7 +86,7 @@ namespace ElementalGame
                 // 45-degree field of view, with the aspect ratio taken from this viewport, and
                 // near and far planes at 0.3 and 100000.
                 matrixProjection = Matrix.CreatePerspectiveFieldOfView((float)Math.PI / 4, 
-                    (float)viewportList[i].Width / viewportList[i].Height, (float)0.3, 100000);
+                    (float)viewportList[i].Width / viewportList[i].Height, 0.3f, 100000);
 
                 objectLibrary.Draw(graphicsDevice, matrixModelView, matrixProjection, i);                
 

@@ -78,7 +78,7 @@ namespace ElementalGame
             vertexHeightData = new float[vertexMapSize, vertexMapSize];
             collisionHeightData = new float[collisionMapSize, collisionMapSize];
             int k = 0;
-            float texScale = 1.0f / (float)vertexMapSize;
+            float texScale = 1.0f / vertexMapSize;
             Color[] heights = new Color[vertexMapSize * vertexMapSize];
             heightMapTexture.GetData(heights);
             
@@ -345,7 +345,7 @@ namespace ElementalGame
 
             // Stretches the one-unit vertex spacing over the collision grid; Y is left unscaled so
             // heights stay in image units.
-            Matrix worldMatrix = Matrix.CreateScale(new Vector3((float)terrainScaleFactor, 1, (float)terrainScaleFactor));
+            Matrix worldMatrix = Matrix.CreateScale(new Vector3(terrainScaleFactor, 1, terrainScaleFactor));
 
             if (ElementalGame.ENABLE_BASIC_SHADERS)
             {
