@@ -18,19 +18,16 @@ namespace ElementalGame
 
         public Terrain terrain;
 
-        /// <summary>
-        /// These field initializers are replaced again in the constructor.
-        /// </summary>
         public GameScreen gameHUD = new GameScreen();
 
-        public SkySphere skySphere = new SkySphere();
+        public SkySphere skySphere;
 
-        public List<Human> humans = new List<Human>();
-        public List<AI> bots = new List<AI>();
-        public ElementManager elementManager = new ElementManager();
+        public List<Human> humans;
+        public List<AI> bots;
+        public ElementManager elementManager;
 
 
-        public List<Prop> props = new List<Prop>();
+        public List<Prop> props;
 
         public ObjectLibrary(int numHumans, int numBots, int numProps)
         {
