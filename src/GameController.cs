@@ -62,7 +62,6 @@ namespace ElementalGame
         {
             if (ControllerType == DEVICE_MOUSE_KEYBOARD)
             {
-                mouseState = new MouseState();
                 // Reading the mouse now seeds lastMouseX/Y, so the first rotation is measured from
                 // where the cursor was at construction rather than from the origin.
                 mouseState = Mouse.GetState();

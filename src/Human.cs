@@ -79,8 +79,7 @@ namespace ElementalGame
             isConnected = true;
             model = content.Load<Model>("_models/septaSoul");
             effect = content.Load<Effect>("Shaders/ConsolidatedShaders");
-            Texture2D t = content.Load<Texture2D>("_textures/cloakGrey");
-            textureList.Add(t);
+            textureList.Add(content.Load<Texture2D>("_textures/cloakGrey"));
         }
 
         public override void Update(ObjectLibrary objectLibrary)

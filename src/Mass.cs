@@ -50,9 +50,8 @@ namespace ElementalGame
             normalVector.Rotate(0, 0);
             upVector.Rotate(0, 0);
             perpVector.Rotate(0, 0);
-            // Adding to a new vector copies the value into a fresh Vector3.
-            currentPosition = new Vector3() + position;
-            referencePosition = new Vector3() + reference;
+            currentPosition = position;
+            referencePosition = reference;
         }
 
         public void ApplyGravity()

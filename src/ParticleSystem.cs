@@ -53,31 +53,23 @@ namespace ElementalGame
             effect = content.Load<Effect>("Shaders/ConsolidatedShaders");
 
 
-            Texture2D t;
-
             // Texture slot 0 is the surface texture used by Draw; slot 1 is always Flame.
             if (element == ParticleType.air)
             {
-                t = content.Load<Texture2D>("_textures/BoulderTexture");
-                textureList.Add(t);
-                t = content.Load<Texture2D>("_textures/Flame");
-                textureList.Add(t);
+                textureList.Add(content.Load<Texture2D>("_textures/BoulderTexture"));
+                textureList.Add(content.Load<Texture2D>("_textures/Flame"));
             }
 
             else if (element == ParticleType.earth)
             {
-                t = content.Load<Texture2D>("_textures/BoulderTexture");
-                textureList.Add(t);
-                t = content.Load<Texture2D>("_textures/Flame");
-                textureList.Add(t);
+                textureList.Add(content.Load<Texture2D>("_textures/BoulderTexture"));
+                textureList.Add(content.Load<Texture2D>("_textures/Flame"));
             }
 
             else if (element == ParticleType.water)
             {
-                t = content.Load<Texture2D>("_textures/Water");
-                textureList.Add(t);
-                t = content.Load<Texture2D>("_textures/Flame");
-                textureList.Add(t);
+                textureList.Add(content.Load<Texture2D>("_textures/Water"));
+                textureList.Add(content.Load<Texture2D>("_textures/Flame"));
             }
 
 
@@ -107,8 +99,8 @@ namespace ElementalGame
             Particle p = staticParticles[staticParticles.Count - 1];
             // The velocity is set before normalizing, so the projectile's speed equals the length
             // of the direction passed in.
-            p.mass.velocity = Vector3.Zero + direction;
-            p.mass.currentPosition = Vector3.Zero + startPosition;
+            p.mass.velocity = direction;
+            p.mass.currentPosition = startPosition;
             direction.Normalize();
             p.mass.normalVector = new PolarVector(direction);
             p.isMoving = true;
@@ -150,12 +142,8 @@ namespace ElementalGame
                     // iterate through mesh data of model. Set shader values
                     foreach (ModelMesh mesh in model.Meshes)
                     {
-                        // get reference to that mesh
-                        ModelMesh meshSingle = mesh;
-
-
                         // iterate through that mesh's effects, changing values as necessary
-                        foreach (BasicEffect basicEffect in meshSingle.Effects)
+                        foreach (BasicEffect basicEffect in mesh.Effects)
                         {
                             basicEffect.Projection = matrixProjection;
                             basicEffect.View = matrixModelView;
@@ -164,7 +152,7 @@ namespace ElementalGame
                             basicEffect.TextureEnabled = true;
                         }
                         // draw the mesh
-                        meshSingle.Draw();
+                        mesh.Draw();
 
                     }
 
@@ -175,8 +163,7 @@ namespace ElementalGame
                 {
                     // A random wave radius from 0 to 20 each draw makes the effect flicker from
                     // frame to frame.
-                    float num = 20 * (float)randomFlame.NextDouble();
-                    effect.Parameters["boulderWaveRadius"].SetValue(num);
+                    effect.Parameters["boulderWaveRadius"].SetValue(20 * (float)randomFlame.NextDouble());
 
                     // The matrices are combined in world * view * projection order, as row-vector
                     // XNA matrices require.
@@ -188,17 +175,15 @@ namespace ElementalGame
                     // iterate through mesh data of model. Set shader values
                     foreach (ModelMesh mesh in model.Meshes)
                     {
-                        // get reference to that mesh
-                        ModelMesh meshSingle = mesh;
                         // iterate through that mesh's effects, changing values as necessary
-                        foreach (Effect meshEffect in meshSingle.Effects)
+                        foreach (Effect meshEffect in mesh.Effects)
                         {
                             // The technique is set on each mesh effect, which is the shared custom
                             // effect that LoadContent assigned.
                             meshEffect.CurrentTechnique = effect.Techniques["NormalBoulder"];
                         }
                         // draw the mesh
-                        meshSingle.Draw();
+                        mesh.Draw();
                     }
                 }
             }

@@ -207,21 +207,13 @@ namespace ElementalGame
         /// </summary>
         public void ModifyTerrain(float modFactor, GameObject player)
         {
-            Vector3 rayPosition = new Vector3();
-            Vector3 rayDirection = new Vector3();
+            Vector3 rayPosition = player.mass.currentPosition;
+            Vector3 rayDirection = player.mass.normalVector.GetVector();
             Vector3 tempNormal = new Vector3();
             Vector3 edge1 = new Vector3();
             Vector3 edge2 = new Vector3();
 
             int x = -1, z = -1;
-
-            rayPosition.X = player.mass.currentPosition.X;
-            rayPosition.Y = player.mass.currentPosition.Y;
-            rayPosition.Z = player.mass.currentPosition.Z;
-
-            rayDirection.X = player.mass.normalVector.GetVector().X;
-            rayDirection.Y = player.mass.normalVector.GetVector().Y;
-            rayDirection.Z = player.mass.normalVector.GetVector().Z;
 
             for (int i = 0; i < terrainModRange; i++)
             {
