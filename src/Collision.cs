@@ -329,9 +329,9 @@ namespace ElementalGame
                     height += terrain.collisionHeightData[positionX, positionZ - 1];
                     height += terrain.collisionHeightData[positionX - 1, positionZ - 1];
 
-                    // Ground height is the mean of the four samples, and the player rests 40 units
-                    // above it.
-                    float collisionY = (height / 4) + 40;
+                    // Ground height is the mean of the four samples, and the player rests the
+                    // default player height above it.
+                    float collisionY = (height / 4) + Player.DEFAULT_PLAYER_HEIGHT;
                     float amount = collisionY - humans[i].mass.currentPosition.Y;
 
                     // Any gap under 20 is corrected, pulling the player down onto the ground or

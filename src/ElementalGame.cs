@@ -153,12 +153,12 @@ namespace ElementalGame
                 numberOfPlayers++;
                 ResetViewports(numberOfPlayers);
 
-                humans[i].xboxController = new GameController(1, PlayerIndex.One, clientHeight, clientWidth);
-                humans[i].pcController = new GameController(0, PlayerIndex.One, clientHeight, clientWidth);
+                humans[i].xboxController = new GameController(GameController.DEVICE_GAMEPAD, PlayerIndex.One, clientHeight, clientWidth);
+                humans[i].pcController = new GameController(GameController.DEVICE_MOUSE_KEYBOARD, PlayerIndex.One, clientHeight, clientWidth);
 
                 //Load the human character model onto the screen
                 humans[i].LoadContent(graphics, content);
-                humans[i].mass.SetPosition(new Vector3(100, 40, 100), new Vector3(100, 40, 101));
+                humans[i].mass.SetPosition(new Vector3(100, Player.DEFAULT_PLAYER_HEIGHT, 100), new Vector3(100, Player.DEFAULT_PLAYER_HEIGHT, 101));
                 humans[i].health = 100;
                 humans[i].manna = 100;
 
@@ -172,11 +172,11 @@ namespace ElementalGame
                 numberOfPlayers++;
                 ResetViewports(numberOfPlayers);
 
-                humans[i].xboxController = new GameController(1, PlayerIndex.Two, clientHeight, clientWidth);
+                humans[i].xboxController = new GameController(GameController.DEVICE_GAMEPAD, PlayerIndex.Two, clientHeight, clientWidth);
                 humans[i].mass.MovePlayer(100);
                 humans[i].mass.Strafe(-100);
                 humans[i].LoadContent(graphics, content);
-                humans[i].mass.SetPosition(new Vector3(MAP_SIZE - 100, 40, 100), new Vector3(MAP_SIZE - 100, 40, 101));
+                humans[i].mass.SetPosition(new Vector3(MAP_SIZE - 100, Player.DEFAULT_PLAYER_HEIGHT, 100), new Vector3(MAP_SIZE - 100, Player.DEFAULT_PLAYER_HEIGHT, 101));
                 humans[i].health = 100;
                 humans[i].manna = 100;
 
@@ -191,8 +191,8 @@ namespace ElementalGame
                 ResetViewports(numberOfPlayers);
 
                 humans[i].LoadContent(graphics, content);
-                humans[i].xboxController = new GameController(1, PlayerIndex.Three, clientHeight, clientWidth);
-                humans[i].mass.SetPosition(new Vector3(MAP_SIZE - 100, 40, MAP_SIZE - 100), new Vector3(MAP_SIZE - 100, 40,MAP_SIZE - 99));
+                humans[i].xboxController = new GameController(GameController.DEVICE_GAMEPAD, PlayerIndex.Three, clientHeight, clientWidth);
+                humans[i].mass.SetPosition(new Vector3(MAP_SIZE - 100, Player.DEFAULT_PLAYER_HEIGHT, MAP_SIZE - 100), new Vector3(MAP_SIZE - 100, Player.DEFAULT_PLAYER_HEIGHT,MAP_SIZE - 99));
                 humans[i].health = 100;
                 humans[i].manna = 100;
 
@@ -207,8 +207,8 @@ namespace ElementalGame
                 ResetViewports(numberOfPlayers);
 
                 humans[i].LoadContent(graphics, content);
-                humans[i].xboxController = new GameController(1, PlayerIndex.Four, clientHeight, clientWidth);
-                humans[i].mass.SetPosition(new Vector3(100, 40, MAP_SIZE - 100), new Vector3(100, 40, MAP_SIZE - 101));
+                humans[i].xboxController = new GameController(GameController.DEVICE_GAMEPAD, PlayerIndex.Four, clientHeight, clientWidth);
+                humans[i].mass.SetPosition(new Vector3(100, Player.DEFAULT_PLAYER_HEIGHT, MAP_SIZE - 100), new Vector3(100, Player.DEFAULT_PLAYER_HEIGHT, MAP_SIZE - 101));
                 humans[i].health = 100;
                 humans[i].manna = 100;
 
@@ -222,9 +222,9 @@ namespace ElementalGame
                 numberOfPlayers = 1;
                 ResetViewports(numberOfPlayers);
 
-                humans[0].pcController = new GameController(0, PlayerIndex.One, clientHeight, clientWidth);
+                humans[0].pcController = new GameController(GameController.DEVICE_MOUSE_KEYBOARD, PlayerIndex.One, clientHeight, clientWidth);
                 humans[0].LoadContent(graphics, content);
-                humans[0].mass.SetPosition(new Vector3(100, 40, 100), new Vector3(100, 40, 101));
+                humans[0].mass.SetPosition(new Vector3(100, Player.DEFAULT_PLAYER_HEIGHT, 100), new Vector3(100, Player.DEFAULT_PLAYER_HEIGHT, 101));
                 humans[0].health = 100;
                 humans[0].manna = 100;
 
@@ -242,7 +242,7 @@ namespace ElementalGame
             }
             else
             {
-                int numPlayersAlive = 4;
+                int numPlayersAlive = MAX_HUMANS;
                 if (gameState == GameState.GAME_MODE)
                 {
                     //Check if 3 out of the four players are dead, then end the game
@@ -505,7 +505,7 @@ namespace ElementalGame
                             {
                                 if (slider.GetTitle() == "Color Red")
                                 {
-                                    if (menuIndex < 5)
+                                    if (menuIndex < PlayerSetup.PLAYER2_LABEL)
                                     {
                                         humans[0].playerColor.X = slider.GetValue();
                                     }
@@ -516,7 +516,7 @@ namespace ElementalGame
                                 }
                                 else if (slider.GetTitle() == "Color Green")
                                 {
-                                    if (menuIndex < 5)
+                                    if (menuIndex < PlayerSetup.PLAYER2_LABEL)
                                     {
                                         humans[0].playerColor.Y = slider.GetValue();
                                     }
@@ -527,7 +527,7 @@ namespace ElementalGame
                                 }
                                 else if (slider.GetTitle() == "Color Blue")
                                 {
-                                    if (menuIndex < 5)
+                                    if (menuIndex < PlayerSetup.PLAYER2_LABEL)
                                     {
                                         humans[0].playerColor.Z = slider.GetValue();
                                     }

@@ -28,8 +28,8 @@ namespace ElementalGame
         /// Only these two values select a device. Any other controller type leaves
         /// playerControllerType at -1, and then every getter returns zero, false or NONE.
         /// </summary>
-        private const int DEVICE_MOUSE_KEYBOARD = 0;
-        private const int DEVICE_GAMEPAD = 1;
+        public const int DEVICE_MOUSE_KEYBOARD = 0;
+        public const int DEVICE_GAMEPAD = 1;
 
         private MouseState mouseState;
         private float lastMouseX, lastMouseY;

@@ -28,8 +28,8 @@ namespace ElementalGame
         {
             if(backgroundTexture != null)
             {
-                // Stretched to a fixed 800x600 area regardless of the real viewport size.
-                spriteBatch.Draw(backgroundTexture, new Rectangle(0, 0, 800, 600), Color.White);
+                // Stretched to the fixed game window size regardless of the real viewport size.
+                spriteBatch.Draw(backgroundTexture, new Rectangle(0, 0, ElementalGame.GAME_WINDOW_WIDTH, ElementalGame.GAME_WINDOW_HEIGHT), Color.White);
             }
             menu.Draw(spriteBatch);
         }

@@ -41,9 +41,9 @@ namespace ElementalGame
         public Human(int playerNumber)
         {
             playerIndex = playerNumber;
-            // Starts at height 40, with the reference point one unit along +Z, so the initial look
-            // direction is +Z.
-            mass = new Mass(new Vector3(0, 40, 0), new Vector3(0, 40, 1));
+            // Starts at the default player height, with the reference point one unit along +Z, so
+            // the initial look direction is +Z.
+            mass = new Mass(new Vector3(0, DEFAULT_PLAYER_HEIGHT, 0), new Vector3(0, DEFAULT_PLAYER_HEIGHT, 1));
 
             isConnected = false;
             // The returned indices are kept so Update can refresh these HUD entries each frame
@@ -174,7 +174,7 @@ namespace ElementalGame
                         // point.
                         if (manna > 1)
                         {
-                            ChangeManna(-1);
+                            ChangeManna(-AREA_MANNA_COST);
                             // Terrain shaping needs the earth element and depends on the trigger
                             // value, which is passed on unchanged.
                             objectLibrary.terrain.ModifyTerrain(controllerInput.elementUse, this);
@@ -189,14 +189,14 @@ namespace ElementalGame
                     // projectile is fired per pass.
                     if (earthElementSelected && manna > 1)
                     {
-                        ChangeManna(-1);
+                        ChangeManna(-DIRECT_MANNA_COST);
                         // The projectile is spawned 15 units along the look direction so it does
                         // not start inside the player.
                         objectLibrary.elementManager.DirectAttack(ParticleSystem.ParticleType.earth, mass.currentPosition + 15 * mass.normalVector.GetVector(), mass.normalVector.GetVector());
                     }
                     else if (waterElementSelected && manna > 1)
                     {
-                        ChangeManna(-1);
+                        ChangeManna(-DIRECT_MANNA_COST);
                         objectLibrary.elementManager.DirectAttack(ParticleSystem.ParticleType.water, mass.currentPosition + 15 * mass.normalVector.GetVector(), mass.normalVector.GetVector());
                     }
                 }
