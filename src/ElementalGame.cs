@@ -357,9 +357,9 @@ namespace ElementalGame
         protected override void Update(GameTime gameTime)
         {
             // Allows the game to exit
-            GamePadState backState = GamePad.GetState(PlayerIndex.One);
+            GamePadState gamePadState = GamePad.GetState(PlayerIndex.One);
             KeyboardState keyState = Keyboard.GetState();
-            if (backState.Buttons.Back == ButtonState.Pressed || keyState.IsKeyDown(Keys.Escape))
+            if (gamePadState.Buttons.Back == ButtonState.Pressed || keyState.IsKeyDown(Keys.Escape))
             {
                 this.Exit();
             }
@@ -384,7 +384,7 @@ namespace ElementalGame
                 //Check if we are on the title screen state and the user pressed a button
                 if (gameState == GameState.TITLE_SCREEN)
                 {
-                    if (backState.Buttons.Start == ButtonState.Pressed || keyState.IsKeyDown(Keys.Enter))
+                    if (gamePadState.Buttons.Start == ButtonState.Pressed || keyState.IsKeyDown(Keys.Enter))
                     {
                         // Play the cuecard for the title screen.
                         soundBank.PlayCue("menuClose");
@@ -400,7 +400,7 @@ namespace ElementalGame
                 else if(gameState == GameState.GAME_OVER)
                 {
                     //Close the game if the gamers hit the start button
-                    if (backState.Buttons.Start == ButtonState.Pressed || keyState.IsKeyDown(Keys.Enter))
+                    if (gamePadState.Buttons.Start == ButtonState.Pressed || keyState.IsKeyDown(Keys.Enter))
                     {
                         this.Exit();
                     }
@@ -410,14 +410,14 @@ namespace ElementalGame
                     /************************************
                      * Move up and down in the menu *
                      * **********************************/
-                    if (backState.DPad.Up == ButtonState.Pressed || backState.DPad.Down == ButtonState.Pressed || keyState.IsKeyDown(Keys.Up) || keyState.IsKeyDown(Keys.Down))
+                    if (gamePadState.DPad.Up == ButtonState.Pressed || gamePadState.DPad.Down == ButtonState.Pressed || keyState.IsKeyDown(Keys.Up) || keyState.IsKeyDown(Keys.Down))
                     {
                         // Play the cuecard for the title screen.
                         soundBank.PlayCue("Tin");
 
                         if (gameState == GameState.GAME_SETUP)
                         {
-                            if (backState.DPad.Up == ButtonState.Pressed || keyState.IsKeyDown(Keys.Up))
+                            if (gamePadState.DPad.Up == ButtonState.Pressed || keyState.IsKeyDown(Keys.Up))
                             {
                                 gameSetup.GetMenu().PreviousMenuElement();
                             }
@@ -428,7 +428,7 @@ namespace ElementalGame
                         }
                         else if (gameState == GameState.PLAYER_SETUP)
                         {
-                            if (backState.DPad.Up == ButtonState.Pressed || keyState.IsKeyDown(Keys.Up))
+                            if (gamePadState.DPad.Up == ButtonState.Pressed || keyState.IsKeyDown(Keys.Up))
                             {
                                 playerSetup.GetMenu().PreviousMenuElement();
                             }
@@ -442,7 +442,7 @@ namespace ElementalGame
                     /************************************
                      * Move left and right in the menu *
                      * **********************************/
-                    else if (backState.DPad.Left == ButtonState.Pressed || backState.DPad.Right == ButtonState.Pressed || keyState.IsKeyDown(Keys.Left) || keyState.IsKeyDown(Keys.Right))
+                    else if (gamePadState.DPad.Left == ButtonState.Pressed || gamePadState.DPad.Right == ButtonState.Pressed || keyState.IsKeyDown(Keys.Left) || keyState.IsKeyDown(Keys.Right))
                     {
                         // Play the cuecard for the title screen.
                         soundBank.PlayCue("wrongButton");
@@ -461,7 +461,7 @@ namespace ElementalGame
                         if (menuElement.GetElementType() == MenuElementType.OPTION)
                         {
                             GameMenuOption subMenu = (GameMenuOption)menuElement;
-                            if (backState.DPad.Left == ButtonState.Pressed || keyState.IsKeyDown(Keys.Left))
+                            if (gamePadState.DPad.Left == ButtonState.Pressed || keyState.IsKeyDown(Keys.Left))
                             {
                                 subMenu.PreviousOption();
                             }
@@ -491,7 +491,7 @@ namespace ElementalGame
                             GameMenuValueInput slider = (GameMenuValueInput)menuElement;
                             int menuIndex = playerSetup.GetMenu().GetActiveIndex();
 
-                            if (backState.DPad.Left == ButtonState.Pressed || keyState.IsKeyDown(Keys.Left))
+                            if (gamePadState.DPad.Left == ButtonState.Pressed || keyState.IsKeyDown(Keys.Left))
                             {
                                 slider.Decrement();
                             }
@@ -559,7 +559,7 @@ namespace ElementalGame
                     /************************************
                      * Change game states on start button *
                      * **********************************/
-                    if (backState.Buttons.Start == ButtonState.Pressed || keyState.IsKeyDown(Keys.Enter))
+                    if (gamePadState.Buttons.Start == ButtonState.Pressed || keyState.IsKeyDown(Keys.Enter))
                     {
                         if (gameState == GameState.GAME_SETUP)
                         {
@@ -589,7 +589,7 @@ namespace ElementalGame
             else
             {
                 //Makes sure all the buttons are released before they can be pressed again
-                if (backState.Buttons.Start == ButtonState.Released && backState.DPad.Up == ButtonState.Released && backState.DPad.Down == ButtonState.Released && backState.DPad.Left == ButtonState.Released && backState.DPad.Right == ButtonState.Released && keyState.IsKeyUp(Keys.Up) && keyState.IsKeyUp(Keys.Down) && keyState.IsKeyUp(Keys.Left) && keyState.IsKeyUp(Keys.Right) && keyState.IsKeyUp(Keys.Enter))
+                if (gamePadState.Buttons.Start == ButtonState.Released && gamePadState.DPad.Up == ButtonState.Released && gamePadState.DPad.Down == ButtonState.Released && gamePadState.DPad.Left == ButtonState.Released && gamePadState.DPad.Right == ButtonState.Released && keyState.IsKeyUp(Keys.Up) && keyState.IsKeyUp(Keys.Down) && keyState.IsKeyUp(Keys.Left) && keyState.IsKeyUp(Keys.Right) && keyState.IsKeyUp(Keys.Enter))
                 {
                     buttonsReleased = true;
                 }
